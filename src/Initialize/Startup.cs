@@ -66,5 +66,14 @@ namespace QLauncher.Core.Initialize
                 return CheckJavaResult.NotValid;
             }
         }
+
+        /// <summary>
+        /// The installed RAM in whole GB, also kept in Database.PcInstalledRam
+        /// </summary>
+        public static ulong CheckRam()
+        {
+            Database.PcInstalledRam = (ulong)Math.Round(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / 1073741824.0);
+            return Database.PcInstalledRam;
+        }
     }
 }

@@ -197,10 +197,9 @@ namespace QLauncher.Core.Minecraft
                     // comparison; the other side gets RAM, session and path only.
                     if (SelectedVersionNum <= MinVersionNum)
                     {
-                        // Each branch needs a non-null options object; if it is null, or in a
-                        // combination no branch matches (such as no fullscreen and no server),
-                        // only default launch options are used.
-                        if (Database.MinecraftOptionsResult is {Fullscreen: true, ServerIp: ""})
+                        // Each branch needs a non-null options object; if it is null, only
+                        // default launch options are used. The first takes every launch without a server.
+                        if (Database.MinecraftOptionsResult is {ServerIp: ""})
                         {
                             // If half the RAM is below MinInstalledRam GB (2 GB = 2048 MB), the
                             // maximum becomes 1 and MaxRamException is set to 1.
