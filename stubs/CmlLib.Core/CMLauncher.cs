@@ -25,7 +25,7 @@ namespace CmlLib.Core
             MinecraftPath = path;
         }
 
-        public MinecraftPath MinecraftPath { get; }
+        private MinecraftPath MinecraftPath { get; }
 
         /// <summary>
         /// The list that GetAllVersions read last.

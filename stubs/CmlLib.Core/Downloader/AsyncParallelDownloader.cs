@@ -17,7 +17,7 @@ namespace CmlLib.Core.Downloader
         /// <summary>
         /// Fetches each url into its path.
         /// </summary>
-        public Task DownloadFiles(IEnumerable<(string Url, string Path)> files)
+        internal Task DownloadFiles(IEnumerable<(string Url, string Path)> files)
         {
             return Task.WhenAll(files.Select(async file =>
             {

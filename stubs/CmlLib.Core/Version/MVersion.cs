@@ -39,12 +39,12 @@ namespace CmlLib.Core.Version
         /// <summary>
         /// Where the manifest says the version's JSON is; null for a version that is only installed.
         /// </summary>
-        public string? Url { get; }
+        internal string? Url { get; }
 
         /// <summary>
         /// Reads a JSON "type".
         /// </summary>
-        public static MVersionType ParseType(string? type) => type switch
+        internal static MVersionType ParseType(string? type) => type switch
         {
             "release" => MVersionType.Release,
             "snapshot" => MVersionType.Snapshot,
@@ -72,7 +72,7 @@ namespace CmlLib.Core.Version
         /// <summary>
         /// The version of that name; an unknown name throws.
         /// </summary>
-        public MVersionMetadata GetVersion(string name) =>
+        internal MVersionMetadata GetVersion(string name) =>
             versions.FirstOrDefault(v => v.Name == name) ?? throw new KeyNotFoundException("Unknown version: " + name);
 
         public IEnumerator<MVersionMetadata> GetEnumerator() => versions.GetEnumerator();
