@@ -59,8 +59,7 @@ namespace CmlLib.Core
                 var name = v!["id"]!.GetValue<string>();
                 if (versions.All(w => w.Name != name))
                 {
-                    var url = new Uri(manifestUrl, v["url"]!.GetValue<string>()).ToString();
-                    versions.Add(new MVersionMetadata(name, MVersionMetadata.ParseType(v["type"]?.GetValue<string>()), false, url));
+                    versions.Add(new MVersionMetadata(name, MVersionMetadata.ParseType(v["type"]?.GetValue<string>()), false, Resolve(v["url"])));
                 }
             }
 
