@@ -63,6 +63,9 @@ namespace QLauncher.Core.Tests
             Assert.True(File.Exists(Path.Combine(TestGame.Folder, "versions", "1.20.1", "1.20.1.jar")));
             Assert.Contains($"-Xmx{(int)Startup.CheckRam() / 2 * 1024}m ", args);
             Assert.Contains($"--username Steve --version 1.20.1 --gameDir {TestGame.Folder} ", args);
+
+            Database.MinecraftOptionsResult = null;
+            Assert.Contains($"--username Steve --version 1.20.1 --gameDir {TestGame.Folder} ", await Start("1.20.1"));
         }
 
         [Theory]

@@ -197,19 +197,18 @@ namespace QLauncher.Core.Minecraft
                     // comparison; the other side gets RAM, session and path only.
                     if (SelectedVersionNum <= MinVersionNum)
                     {
-                        // Each branch needs a non-null options object; if it is null, only
-                        // default launch options are used. The first takes every launch without a server.
-                        if (Database.MinecraftOptionsResult is {ServerIp: ""})
+                        // The first branch takes every launch without a server, and one with no
+                        // options object stored, which then runs without fullscreen.
+                        if (Database.MinecraftOptionsResult is null or {ServerIp: ""})
                         {
                             // If half the RAM is below MinInstalledRam GB (2 GB = 2048 MB), the
                             // maximum becomes 1 and MaxRamException is set to 1.
                             mLaunchOption.MaximumRamMb = maxramSystem < (int)Database.MinInstalledRam * 1024 ? Result.MaxRamException = 1 : maxramSystem;
                             mLaunchOption.Session = session;
                             mLaunchOption.Path = new MinecraftPath(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/.QLauncher");
-                            // MinInstalledRam is used here as a raw number of MB, e.g. 2, with no
-                            // GB conversion.
-                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam;
-                            mLaunchOption.FullScreen = Database.MinecraftOptionsResult.Fullscreen;
+                            // MinInstalledRam is in GB, e.g. 2 gives 2048 MB.
+                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam * 1024;
+                            mLaunchOption.FullScreen = Database.MinecraftOptionsResult?.Fullscreen == true;
                         }
                         else if (Database.MinecraftOptionsResult is {Fullscreen: false} &&
                                  Database.MinecraftOptionsResult.ServerIp != string.Empty &&
@@ -218,7 +217,7 @@ namespace QLauncher.Core.Minecraft
                             mLaunchOption.MaximumRamMb = maxramSystem < (int)Database.MinInstalledRam * 1024 ? Result.MaxRamException = 1 : maxramSystem;
                             mLaunchOption.Session = session;
                             mLaunchOption.Path = new MinecraftPath(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/.QLauncher");
-                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam;
+                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam * 1024;
                             mLaunchOption.ServerIp = Database.MinecraftOptionsResult.ServerIp;
                         }
                         else if (Database.MinecraftOptionsResult is {Fullscreen: true} &&
@@ -228,7 +227,7 @@ namespace QLauncher.Core.Minecraft
                             mLaunchOption.MaximumRamMb = maxramSystem < (int)Database.MinInstalledRam * 1024 ? Result.MaxRamException = 1 : maxramSystem;
                             mLaunchOption.Session = session;
                             mLaunchOption.Path = new MinecraftPath(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/.QLauncher");
-                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam;
+                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam * 1024;
                             mLaunchOption.FullScreen = Database.MinecraftOptionsResult.Fullscreen;
                             mLaunchOption.ServerIp = Database.MinecraftOptionsResult.ServerIp;
                         }
@@ -239,7 +238,7 @@ namespace QLauncher.Core.Minecraft
                             mLaunchOption.MaximumRamMb = maxramSystem < (int)Database.MinInstalledRam * 1024 ? Result.MaxRamException = 1 : maxramSystem;
                             mLaunchOption.Session = session;
                             mLaunchOption.Path = new MinecraftPath(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/.QLauncher");
-                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam;
+                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam * 1024;
                             mLaunchOption.ServerIp = Database.MinecraftOptionsResult.ServerIp;
                             // int.Parse throws on a port that is not numeric, and the exception
                             // leaves this method before any result is stored.
@@ -252,7 +251,7 @@ namespace QLauncher.Core.Minecraft
                             mLaunchOption.MaximumRamMb = maxramSystem < (int)Database.MinInstalledRam * 1024 ? Result.MaxRamException = 1 : maxramSystem;
                             mLaunchOption.Session = session;
                             mLaunchOption.Path = new MinecraftPath(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/.QLauncher");
-                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam;
+                            mLaunchOption.MinimumRamMb = (int)Database.MinInstalledRam * 1024;
                             mLaunchOption.FullScreen = Database.MinecraftOptionsResult.Fullscreen;
                             mLaunchOption.ServerIp = Database.MinecraftOptionsResult.ServerIp;
                             mLaunchOption.ServerPort = int.Parse(Database.MinecraftOptionsResult.ServerPort);
