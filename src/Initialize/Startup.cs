@@ -55,9 +55,9 @@ namespace QLauncher.Core.Initialize
                 jdkTest = CheckJavaResult.Valid;
             }
 
-            // Both checks must end as Valid (0); any other pair, including a cancelled prompt,
+            // Both checks must end as Valid; any other pair, including a cancelled prompt,
             // collapses to NotValid.
-            if ((short)javatest == 0 && (short)jdkTest == 0)
+            if (javatest == CheckJavaResult.Valid && jdkTest == CheckJavaResult.Valid)
             {
                 return CheckJavaResult.Valid;
             }
