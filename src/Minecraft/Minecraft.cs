@@ -113,15 +113,15 @@ namespace QLauncher.Core.Minecraft
         {
             // Keys start at 1, so 0 from FirstOrDefault means the name was not found.
             int NumKeySystem = 0; 
-            Dictionary<MVersionMetadata, int> MinecraftOfficilaVersions = new Dictionary<MVersionMetadata, int>();
+            Dictionary<MVersionMetadata, int> MinecraftOfficialVersions = new Dictionary<MVersionMetadata, int>();
             foreach (var ver in Database.Launcher.GetAllVersions().Where(w => w.MType == MVersionType.Release).ToList())
             {
                 NumKeySystem++;
                 // Each key is the version's position in the release list, 1 being the first
                 // release returned.
-                MinecraftOfficilaVersions.Add(ver, NumKeySystem);
+                MinecraftOfficialVersions.Add(ver, NumKeySystem);
             }
-            return MinecraftOfficilaVersions;
+            return MinecraftOfficialVersions;
          }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace QLauncher.Core.Minecraft
         public static Dictionary<MVersionMetadata, int> CheckMinecarftVersions(bool LocalVersion)
         {
             int NumKeySystem = 0;
-            Dictionary<MVersionMetadata, int> MinecraftOfficilaVersions = new Dictionary<MVersionMetadata, int>();
+            Dictionary<MVersionMetadata, int> MinecraftOfficialVersions = new Dictionary<MVersionMetadata, int>();
             IList<MVersionMetadata> mVersionDataList= new List<MVersionMetadata>();
 
             if (LocalVersion)
@@ -147,9 +147,9 @@ namespace QLauncher.Core.Minecraft
             foreach (var ver in mVersionDataList)
             {
                 NumKeySystem++;
-                MinecraftOfficilaVersions.Add(ver, NumKeySystem);
+                MinecraftOfficialVersions.Add(ver, NumKeySystem);
             }
-            return MinecraftOfficilaVersions;
+            return MinecraftOfficialVersions;
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace QLauncher.Core.Minecraft
             int maxramSystem = RAM * 1024;
             MLaunchOption mLaunchOption = new ();
             // Only releases are numbered here, so a local non-release version gets 0.
-            var getMinecaftsVersions = CheckMinecarftVersions();
+            var minecraftVersions = CheckMinecarftVersions();
 
             //This is the available account part
             if (session == null)
@@ -189,10 +189,10 @@ namespace QLauncher.Core.Minecraft
                 {
 
                     //This part check if the selected version is lower than the MinMinecraftVersion(If it is less than the min version will be exception)
-                    int SelectedVersionNum = getMinecaftsVersions.FirstOrDefault(f => f.Key.Name == MinecraftVersion).Value;
+                    int SelectedVersionNum = minecraftVersions.FirstOrDefault(f => f.Key.Name == MinecraftVersion).Value;
                     // A smaller number means earlier in the release list; a name that is not
                     // found, on either side, gives 0.
-                    int MinVersionNum = getMinecaftsVersions.FirstOrDefault(f => f.Key.Name == Database.MinMinecraftVersion).Value;
+                    int MinVersionNum = minecraftVersions.FirstOrDefault(f => f.Key.Name == Database.MinMinecraftVersion).Value;
                     // Fullscreen and server options are applied only on this side of the
                     // comparison; the other side gets RAM, session and path only.
                     if (SelectedVersionNum <= MinVersionNum)
